@@ -116,9 +116,8 @@ public class GamePlaymanager : MonoBehaviour
 			if (_score <= 999) {
 				_scoreBoard.GetComponent<Text> ().text = "Distance : " + _score + " m";
 			} else {
-				// Substring(0,3) keeps one decimal, e.g. 1234 gives "1.234" then "1.2" km; a value
-				// such as exactly 2000 turns into the string "2", which is too short for it.
-				_scoreBoard.GetComponent<Text> ().text = "Distance : " + (_score / 1000f).ToString ().Substring (0, 3) + " km";
+				// One decimal, cut rather than rounded: 1234 gives "1.2" km and 2000 gives "2.0" km.
+				_scoreBoard.GetComponent<Text> ().text = "Distance : " + (_score / 100 / 10f).ToString ("0.0") + " km";
 			}
 			_coinBoard.GetComponent<Text> ().text = ": " + _coinCount;
 		}

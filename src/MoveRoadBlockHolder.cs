@@ -111,9 +111,8 @@ public class MoveRoadBlockHolder : MonoBehaviour
 	}
 
 	GameObject[] selectTerrain(){
-		// The upper bound is excluded, so with the default of 5 the range is 1 to 4 and the bridge
-		// case 5 is never chosen.
-		_randTerrain = Random.Range (1, _typesOfTerrainCount);
+		// The upper bound is excluded, so with the default of 5 the range is 1 to 5, bridge included.
+		_randTerrain = Random.Range (1, _typesOfTerrainCount + 1);
 		Debug.Log (_randTerrain);
 		switch (_randTerrain) {
 		case 1:
