@@ -100,6 +100,8 @@ public static class Program
 			parts.Add ("slider " + slider.value.ToString ("0.00", CultureInfo.InvariantCulture));
 		if (go.GetComponent<Renderer> () is Renderer r)
 			parts.Add ((r.enabled ? "shown" : "hidden") + ", texture " + (r.material.mainTexture?.name ?? "none") + ", color " + r.material.color);
+		if (go.GetComponent<GvrVideoPlayerTexture> () is GvrVideoPlayerTexture video)
+			parts.Add ("video " + video.videoURL + " at " + video.CurrentPosition + " ms");
 		return string.Join (" ", parts);
 	}
 }

@@ -169,6 +169,18 @@ public static class Scenes
 		cube.GetComponent<Animator> ().AddClip ("hideTrigger", 1, "OnAdFailed");
 		cube.GetComponent<Animator> ().AddClip ("notificationTrigger", 3, "Exit");
 		cube.GetComponent<NotificationManager> ().adManager = cube.GetComponent<AdManager> ();
+		// What an analytics listener would hear of the cube, printed.
+		var events = cube.GetComponent<AdvrEventSystem> ();
+		Action<string, object> report = (e, v) => Console.WriteLine ("[event] " + name + " " + e + " " + v);
+		events.OnAdLoaded += () => report ("ad loaded", null);
+		events.OnAdFailed += () => report ("ad failed", null);
+		events.OnPanoAdLoaded += url => report ("pano ad loaded", url);
+		events.OnCubeGazeEnter += t => report ("gaze started", t);
+		events.OnCubeGazeExit += t => report ("gaze ended", t);
+		events.OnGazeClick += () => report ("gaze click", null);
+		events.OnVideoStart += () => report ("video started", null);
+		events.OnVideoEnded += t => report ("video ended", t);
+		events.OnRewardFinished += () => report ("reward finished", null);
 		var video = Make (name + "Screen", cube, position, typeof(GvrVideoPlayerTexture)).GetComponent<GvrVideoPlayerTexture> ();
 		video.videoURL = "videos/demo.mp4";
 		video.totalDuration = 5000;

@@ -101,8 +101,8 @@ namespace GoogleMobileAds.Api
 				Engine.Post (() => OnAdFailedToLoad?.Invoke (this, new AdFailedToLoadEventArgs { Message = "No fill" }));
 				return;
 			}
-			served.TryGetValue (adUnitId, out int next);
-			served [adUnitId] = next + 1;
+			served.TryGetValue (folder, out int next);
+			served [folder] = next + 1;
 			var ad = new CustomNativeTemplateAd (ads [next % ads.Length]);
 			Engine.Post (() => OnCustomNativeTemplateAdLoaded?.Invoke (this, new CustomNativeEventArgs { nativeAd = ad }));
 		}

@@ -34,8 +34,9 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>A scene object by name, active or not.</summary>
-		public static GameObject Find (string name) { return Live ().FirstOrDefault (g => g.name == name); }
+		/// <summary>Scene objects by name, active or not.</summary>
+		public static GameObject[] FindAll (string name) { return Live ().Where (g => g.name == name).ToArray (); }
+		public static GameObject Find (string name) { return FindAll (name).FirstOrDefault (); }
 
 		/// <summary>Runs an action at the next pass of the timers, on the main loop.</summary>
 		public static void Post (Action action) { AddTimer (null, action, 0, -1); }
