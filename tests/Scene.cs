@@ -74,11 +74,11 @@ public abstract class Scene : IDisposable
 			png [23] = (byte)(size == 64 ? 32 : size);
 			File.WriteAllBytes (Path.Combine (folder, name), png);
 		}
-		File.WriteAllText (Path.Combine (folder, file), assets.Replace (';', '\n'));
+		File.WriteAllText (Path.Combine (folder, file), assets.Replace ('|', '\n'));
 	}
 
-	protected const string FullAd = "product_name=Space Racer;product_url=https://example.com/racer;package_name=com.example.racer;creative_id=77;cube_type=CUBE;" +
-		"image_front=front.png;image_side=side.png;image_top=top.png;video_url=http://videos.example/racer.mp4";
+	protected const string FullAd = "product_name=Space Racer|product_url=https://example.com/racer|package_name=com.example.racer|creative_id=77|cube_type=CUBE|" +
+		"image_front=front.png|image_side=side.png|image_top=top.png|video_url=http://videos.example/racer.mp4";
 
 	public void Dispose ()
 	{
