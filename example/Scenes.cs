@@ -105,8 +105,9 @@ public static class Scenes
 		audio._magnetSound = sound ("MagnetSound");
 		audio._dotSound = sound ("DotSound");
 		Make ("InternetCheck", null, Vector3.zero, typeof(InternetCheck));
-		Make ("GazeFill", Make ("GazeReticle", null, Vector3.zero), Vector3.zero, typeof(Image)).tag = "ir";
-		Engine.Find ("GazeReticle").tag = "cd";
+		GameObject reticle = Make ("GazeReticle", null, Vector3.zero);
+		reticle.tag = "cd";
+		Make ("GazeFill", reticle, Vector3.zero, typeof(Image)).tag = "ir";
 
 		var gpm = Make ("GamePlaymanager", null, Vector3.zero, typeof(GamePlaymanager)).GetComponent<GamePlaymanager> ();
 		GameObject ui = Make ("UICanvas", null, Vector3.zero);

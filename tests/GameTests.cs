@@ -134,6 +134,19 @@ public class GameTests : Scene
 	}
 
 	[Fact]
+	public void OverlappingCarsPushTheOtherOnWhenMoveableElseRemoveIt ()
+	{
+		Run ("scene Game");
+		GameObject prefab = Get<SpawnManager> ("SpawnManager").carPrefabs [0];
+		GameObject a = Spawn (prefab, new Vector3 (-4.5f, 0, 0)), b = Spawn (prefab, new Vector3 (-4.5f, 0, 1));
+		a.GetComponent<CarAI> ()._isMoveable = true;
+		a.GetComponent<CarAI> ()._myLane = b.GetComponent<CarAI> ()._myLane = Find ("Lane0").transform;
+		Run ("wait 0.04");
+		Assert.Equal (3, b.transform.position.z);
+		Assert.True (a == null);
+	}
+
+	[Fact]
 	public void RidingIntoACoinCountsItAndCoinsSpin ()
 	{
 		Run ("scene Game");
