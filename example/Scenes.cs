@@ -97,6 +97,7 @@ public static class Scenes
 		spawner.lanes = lanes;
 		spawner._player = bike;
 		Box (Make ("ExitVolume", null, new Vector3 (0, 0, -110), typeof(onExitDestroyObjects)), 30, 10, 4);
+		Make ("Effect", null, Vector3.zero, typeof(DestroyAfterSetTime));
 
 		var audio = Make ("AudioManager", null, Vector3.zero, typeof(AudioManager)).GetComponent<AudioManager> ();
 		Func<string, AudioSource> sound = n => Make (n, audio.gameObject, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource> ();

@@ -147,6 +147,15 @@ public class GameTests : Scene
 	}
 
 	[Fact]
+	public void ShortLivedEffectIsDestroyed7SecondsAfterItStarts ()
+	{
+		Run ("scene Game", "wait 6.86");
+		Assert.NotNull (Find ("Effect"));
+		Run ("wait 0.2");
+		Assert.Null (Find ("Effect"));
+	}
+
+	[Fact]
 	public void RidingIntoACoinCountsItAndCoinsSpin ()
 	{
 		Run ("scene Game");
