@@ -127,11 +127,12 @@ public class SpawnManager : GamePlaymanager {
 					// behind its spawn anchor.
 					Vector3 _initialDeltaVector_CarVariation = _deltaVector;
 					_initialDeltaVector_CarVariation.y = 0f;
-					// Lane i is pushed a further 10*i along z, staggering cars by lane; y is then
+					// Lane i is pushed a further 10*i along z, staggering cars by lane, and each pass a
+					// further 10 so that one lane's cars of two passes do not overlap; y is then
 					// forced to 1.2.
 					Vector3 _deltaVector_CarVariation = _deltaVector*i;
 					_deltaVector_CarVariation.y = 1.2f;
-					GameObject car = (GameObject)Instantiate (carPrefabs[Random.Range(0, carPrefabs.Length)], _SpawnPositionHolder[i].transform.position -_deltaVector_CarVariation -_initialDeltaVector_CarVariation, Quaternion.identity);
+					GameObject car = (GameObject)Instantiate (carPrefabs[Random.Range(0, carPrefabs.Length)], _SpawnPositionHolder[i].transform.position -_deltaVector_CarVariation -_initialDeltaVector_CarVariation -_initialDeltaVector * count, Quaternion.identity);
 					car.GetComponent<CarAI>()._myLane = _SpawnPositionHolder[i].transform;
 					// _availableLane is the next lane to the right, else the one to the left; with
 					// i-1 > 0, lane 1 with no right neighbour gets none.
@@ -148,10 +149,8 @@ public class SpawnManager : GamePlaymanager {
 					car.AddComponent<Rigidbody>();
 					car.GetComponent<Rigidbody>().useGravity = false;
 	 				car.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
-					// Each assignment replaces the previous one, so only FreezePositionZ remains
-					// in force.
-					car.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
-					car.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ;
+					car.GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezePositionY;
+					car.GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezePositionZ;
 
 				}
 				else if (spawnedObject_Coin == false) {
@@ -176,6 +175,7 @@ public class SpawnManager : GamePlaymanager {
 						bool rndInstantiate_BoolMagnet = Random.Range(0,31) == 15? true : false;
 						if(rndInstantiate_BoolMagnet == true)
 						{
+							hasMagnet = true;
 							GameObject magnet = (GameObject)Instantiate(magnetPrefab, _SpawnPositionHolder[i].transform.position, Quaternion.Euler(-90f,0f,0f));
 							magnet.transform.SetParent(_objectsSpawnObjectHolder.transform);
 						}
@@ -222,8 +222,8 @@ public class SpawnManager : GamePlaymanager {
 					car.AddComponent<Rigidbody>();
 					car.GetComponent<Rigidbody>().useGravity = false;
 					car.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
-					car.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
-					car.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ;
+					car.GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezePositionY;
+					car.GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezePositionZ;
 				}
 			}
 			bool rndObstacleBool = Random.Range(0,3) == 1? true : false;

@@ -124,13 +124,23 @@ public class GameTests : Scene
 		Run ("scene Game");
 		Transform cars = Find ("CarSpawnHolder").transform;
 		Assert.InRange (cars.childCount, 1, 6);
+		var frozen = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionZ;
+		Assert.All (Engine.FindAll ("Car(Clone)"), c => Assert.Equal (frozen, c.GetComponent<Rigidbody> ().constraints));
 		GameObject first = cars.GetChild (0).gameObject;
 		UnityEngine.Object.Destroy (Get<Collider> ("biker_1"));
 		Run ("point PlayButton down", "wait 20");
 		Assert.True (first == null);
 		CarAI car = Engine.FindAll ("Car(Clone)").Select (c => c.GetComponent<CarAI> ()).Last ();
 		Assert.True (car._myLane != null && car._availableLane != null);
+		Assert.Equal (frozen, car.GetComponent<Rigidbody> ().constraints);
 		Assert.True (Find ("ObjectSpawnHolder").transform.childCount > 0);
+		MethodInfo wave = typeof(SpawnManager).GetMethod ("AddTrafficObjects", BindingFlags.Instance | BindingFlags.NonPublic);
+		for (int i = 0; i < 10; i++) {
+			GameObject[] before = Engine.FindAll ("Car(Clone)");
+			wave.Invoke (Get<SpawnManager> ("SpawnManager"), null);
+			var added = Engine.FindAll ("Car(Clone)").Except (before).Select (c => c.transform.position).ToArray ();
+			Assert.Equal (added.Length, added.Distinct ().Count ());
+		}
 	}
 
 	[Fact]
