@@ -91,7 +91,8 @@ public class AdViewDetection : MonoBehaviour, IGvrGazeResponder {
     {
         isGazingAt = true;
         // The first-view time is reported only once; afterwards the stopwatch stays stopped.
-        if (cubeFirstViewStopWatch.IsRunning)
+        bool firstView = cubeFirstViewStopWatch.IsRunning;
+        if (firstView)
         {
             cubeFirstViewStopWatch.Stop();
             eventSystem.NotifyGazeStarted(cubeFirstViewStopWatch.ElapsedMilliseconds);
@@ -100,7 +101,8 @@ public class AdViewDetection : MonoBehaviour, IGvrGazeResponder {
         if (!cubeManager.cubeMode.IsActive() && isAdLoaded)
         {
             // -1 marks a repeat gaze, as opposed to the first-view time reported above.
-            GetComponent<AdvrEventSystem>().NotifyGazeStarted(-1);
+            if (!firstView)
+                GetComponent<AdvrEventSystem>().NotifyGazeStarted(-1);
             cubeGazeStopWatch.Start();
         }
         // This null check comes after cubeMode.IsActive() has already been called above.

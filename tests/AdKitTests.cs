@@ -92,7 +92,7 @@ public class AdKitTests : Scene
 		Assert.False (Get<CubeManager> ("AdCube").cubeMode.IsActive ());
 		Run ("wait 0.2");
 		Assert.True (Get<CubeManager> ("AdCube").cubeMode.IsActive ());
-		Assert.Equal (new[] { "enter 0", "enter -1", "exit", "enter -1", "click" }, heard.Select (h => h.Replace ("enter 1", "enter 0")));
+		Assert.Equal (new[] { "enter 0", "exit", "enter -1", "click" }, heard.Select (h => h.Replace ("enter 1", "enter 0")));
 	}
 
 	[Fact]
