@@ -24,7 +24,7 @@ public class CarAI : MonoBehaviour {
 		{
 			Debug.LogError("changelane : "+gameObject.name+", available : "+_availableLane.position.x);
 			// The tween moves x in local space over 1 second toward the other lane.
-			iTween.MoveTo(gameObject, iTween.Hash("x", _availableLane.position.x, "islocal", true,"time", 1, "easytype", iTween.EaseType.linear));
+			iTween.MoveTo(gameObject, iTween.Hash("x", _availableLane.position.x, "islocal", true,"time", 1, "easetype", iTween.EaseType.linear));
         }
 	}
 
@@ -34,7 +34,7 @@ public class CarAI : MonoBehaviour {
 	void returnToLane()
 	{
 		iTween.Stop(gameObject);
-		iTween.MoveTo(gameObject, iTween.Hash("x", _myLane.position.x, "islocal", true,"time", 0.5f, "easytype", iTween.EaseType.linear));		
+		iTween.MoveTo(gameObject, iTween.Hash("x", _myLane.position.x, "islocal", true,"time", 0.5f, "easetype", iTween.EaseType.linear));		
 	}
     
     void OnTriggerEnter(Collider other ){
