@@ -240,6 +240,7 @@ public class AdManager : MonoBehaviour {
     {
         WWW www = new WWW(url);
         yield return www;
+        www.Dispose();
 
     }
 

@@ -34,5 +34,6 @@ public class InternetCheck : MonoBehaviour {
 			Invoke ("_CheckInternet", 10f);
 			Debug.Log ("Internet  Found");
 		}
+		www.Dispose ();
 	}
 }

@@ -101,16 +101,20 @@ namespace UnityEngine
 	}
 
 	/// <summary>A GET over HttpClient, through HTTP_PROXY where it is set.</summary>
-	public class WWW
+	public class WWW : IDisposable
 	{
+		readonly HttpClient client;
 		readonly Task<string> request;
 
 		public WWW (string url)
 		{
 			string proxy = Environment.GetEnvironmentVariable ("HTTP_PROXY");
 			var handler = new HttpClientHandler { UseProxy = proxy != null, Proxy = proxy == null ? null : new WebProxy (proxy) };
-			request = new HttpClient (handler) { Timeout = TimeSpan.FromSeconds (10) }.GetStringAsync (url);
+			client = new HttpClient (handler) { Timeout = TimeSpan.FromSeconds (10) };
+			request = client.GetStringAsync (url);
 		}
+
+		public void Dispose () { client.Dispose (); }
 
 		public bool isDone { get { return request.IsCompleted; } }
 		public string error { get { return request.IsFaulted ? request.Exception.InnerException.Message : null; } }
