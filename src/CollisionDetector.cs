@@ -11,6 +11,7 @@ public class CollisionDetector : MonoBehaviour {
 	public AudioManager _audiomanager;
 	public GameObject _UICanvas;
 	public int _magnetDuration = 10;
+	bool _isGameOver;
 	// Use this for initialization
 	void Start () {
 
@@ -46,6 +47,7 @@ public class CollisionDetector : MonoBehaviour {
 			// The slider runs from 1 to 0 over _magnetDuration seconds, matching the length of
 			// magnetTimer.
 			iTween.ValueTo(this.gameObject, iTween.Hash("from",1, "to", 0, "time", _magnetDuration, "onupdate", "changeValue"));
+			StopCoroutine ("magnetTimer");
 			StartCoroutine ("magnetTimer");
 		}else if(other.CompareTag("ObstaclePrefab")){
 			_audiomanager.playCrashSound ();
@@ -82,6 +84,9 @@ public class CollisionDetector : MonoBehaviour {
 	}
 
 	void onGameOver(){
+		if (_isGameOver)
+			return;
+		_isGameOver = true;
 		// GD._gameCount above zero makes the reloaded scene skip the play screen and start
 		// straight away.
 		GD._gameCount++;

@@ -22,7 +22,7 @@ namespace UnityEngine
 		internal static double time;
 		internal static int frameCount;
 
-		class Routine { public MonoBehaviour owner; public IEnumerator it; public object wait; public double due; public int frame; }
+		class Routine { public MonoBehaviour owner; public IEnumerator it; public string name; public object wait; public double due; public int frame; }
 		class Timer { public Component owner; public Action action; public double due; public float repeat; }
 
 		/// <summary>Marks an object the scene keeps only to copy: it and its children get no messages.</summary>
@@ -160,12 +160,17 @@ namespace UnityEngine
 				Deactivate (child.gameObject);
 		}
 
-		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator it)
+		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator it, string name = null)
 		{
-			var r = new Routine { owner = owner, it = it };
+			var r = new Routine { owner = owner, it = it, name = name };
 			routines.Add (r);
 			Advance (r);
 			return new Coroutine ();
+		}
+
+		internal static void StopCoroutine (MonoBehaviour owner, string name)
+		{
+			routines.RemoveAll (r => r.owner == owner && r.name == name);
 		}
 
 		// Runs a coroutine to its next yield: WaitForSeconds waits game time, null a frame, WWW the request.

@@ -193,8 +193,10 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine (string methodName)
 		{
-			return StartCoroutine ((IEnumerator)Engine.Method (GetType (), methodName).Invoke (this, null));
+			return Engine.StartCoroutine (this, (IEnumerator)Engine.Method (GetType (), methodName).Invoke (this, null), methodName);
 		}
+
+		public void StopCoroutine (string methodName) { Engine.StopCoroutine (this, methodName); }
 
 		public void Invoke (string methodName, float time) { Engine.AddTimer (this, () => Engine.Send (this, methodName, null), time, -1); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { Engine.AddTimer (this, () => Engine.Send (this, methodName, null), time, repeatRate); }
