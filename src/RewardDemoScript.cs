@@ -21,7 +21,7 @@ public class RewardDemoScript : MonoBehaviour {
 			// Set on the prefab before cloning, so the clone starts with isReward true.
 			rewardAd.GetComponent<CubeSettings> ().isReward = true;
 
-			cloneAd = Instantiate(rewardAd, new Vector3(0.0f,0.6f,1.627f), Quaternion.identity) as GameObject;
+			cloneAd = Instantiate(rewardAd, new Vector3(0.0f,0.6f,1.627f), Quaternion.identity);
 			cloneAd.GetComponent<CubeSettings> ().objectsToHide.Add (menu);
 
 

@@ -132,7 +132,7 @@ public class SpawnManager : GamePlaymanager {
 					// forced to 1.2.
 					Vector3 _deltaVector_CarVariation = _deltaVector*i;
 					_deltaVector_CarVariation.y = 1.2f;
-					GameObject car = (GameObject)Instantiate (carPrefabs[Random.Range(0, carPrefabs.Length)], _SpawnPositionHolder[i].transform.position -_deltaVector_CarVariation -_initialDeltaVector_CarVariation -_initialDeltaVector * count, Quaternion.identity);
+					GameObject car = Instantiate (carPrefabs[Random.Range(0, carPrefabs.Length)], _SpawnPositionHolder[i].transform.position -_deltaVector_CarVariation -_initialDeltaVector_CarVariation -_initialDeltaVector * count, Quaternion.identity);
 					car.GetComponent<CarAI>()._myLane = _SpawnPositionHolder[i].transform;
 					// _availableLane is the next lane to the right, else the one to the left; with
 					// i-1 > 0, lane 1 with no right neighbour gets none.
@@ -163,7 +163,7 @@ public class SpawnManager : GamePlaymanager {
 						int coinCount = Random.Range(5, 11);
 						for(int _c=0; _c <coinCount; _c ++)
 						{
-							GameObject coin = (GameObject)Instantiate (coinPrefab, _SpawnPositionHolder[i].transform.position + _tempCoinVector * _c, Quaternion.Euler (0f, 0f, 0f)); 
+							GameObject coin = Instantiate (coinPrefab, _SpawnPositionHolder[i].transform.position + _tempCoinVector * _c, Quaternion.Euler (0f, 0f, 0f)); 
 							coin.transform.SetParent(_objectsSpawnObjectHolder.transform);
 						}
 					}
@@ -176,7 +176,7 @@ public class SpawnManager : GamePlaymanager {
 						if(rndInstantiate_BoolMagnet == true)
 						{
 							hasMagnet = true;
-							GameObject magnet = (GameObject)Instantiate(magnetPrefab, _SpawnPositionHolder[i].transform.position, Quaternion.Euler(-90f,0f,0f));
+							GameObject magnet = Instantiate(magnetPrefab, _SpawnPositionHolder[i].transform.position, Quaternion.Euler(-90f,0f,0f));
 							magnet.transform.SetParent(_objectsSpawnObjectHolder.transform);
 						}
 					}
@@ -189,7 +189,7 @@ public class SpawnManager : GamePlaymanager {
 						spawnedObject_ObstacleBlock=true;
 						Vector3 ObstacleInstantiatePosition = _SpawnPositionHolder[i].transform.position;
 						ObstacleInstantiatePosition.y = 0.5f;
-						GameObject Obstcle_ = (GameObject)Instantiate(_obstacle, ObstacleInstantiatePosition, Quaternion.identity);
+						GameObject Obstcle_ = Instantiate(_obstacle, ObstacleInstantiatePosition, Quaternion.identity);
 						Obstcle_.transform.SetParent(_objectsSpawnObjectHolder.transform);
 					}
 
@@ -216,7 +216,7 @@ public class SpawnManager : GamePlaymanager {
 				bool rndBool = Random.Range (0, 2) ==1? true : false ;
 				if (rndBool == true && laneCount < lanes.Length - 2) {
 					laneCount ++ ;
-					GameObject car = (GameObject)Instantiate (carPrefabs[Random.Range(0, carPrefabs.Length)], _SpawnPositionHolder[i].transform.position - _initialDeltaVector * count - _deltaVector, Quaternion.identity);
+					GameObject car = Instantiate (carPrefabs[Random.Range(0, carPrefabs.Length)], _SpawnPositionHolder[i].transform.position - _initialDeltaVector * count - _deltaVector, Quaternion.identity);
 					car.transform.SetParent(_carSpawnObjectHolder.transform);
 					car.transform.eulerAngles = _deltaEuler;
 					car.AddComponent<Rigidbody>();
@@ -233,7 +233,7 @@ public class SpawnManager : GamePlaymanager {
 				// entries.
 				Vector3 ObstacleInstantiatePosition = _SpawnPositionHolder[count].transform.position;
 				ObstacleInstantiatePosition.y = 0.5f;
-				GameObject Obstcle_ = (GameObject)Instantiate(_obstacle, ObstacleInstantiatePosition, Quaternion.identity);
+				GameObject Obstcle_ = Instantiate(_obstacle, ObstacleInstantiatePosition, Quaternion.identity);
 				Obstcle_.transform.SetParent(_objectsSpawnObjectHolder.transform);
 			}
 		}
