@@ -13,7 +13,7 @@ public class CarAI : MonoBehaviour {
 
 		// The result is discarded on the next line, so this has no effect apart from using up a
 		// random number.
-		bool _tempBool = (Random.Range(0,50)==3)? true : false;
+		bool _tempBool = Random.Range(0,50) == 3;
 		if(_tempBool) _tempBool = false;
 		
 	}

@@ -120,7 +120,7 @@ public class SpawnManager : GamePlaymanager {
 		// total.
 		for (int count = 0; count < 3; count++) {
 			for (int i=0; i<lanes.Length; i++) {
-				bool rndBool = Random.Range (0, 2) ==1? true : false ;
+				bool rndBool = Random.Range (0, 2) == 1;
 				if (rndBool == true && laneCount < lanes.Length) {
 					laneCount ++ ;
 					// The base offset keeps only z (10), so every car starts at least 10 units
@@ -156,7 +156,7 @@ public class SpawnManager : GamePlaymanager {
 				else if (spawnedObject_Coin == false) {
 					// Coins have a 1 in 5 chance per attempt; a row is 5 to 10 coins spaced 2
 					// units apart along z.
-					bool rndInstantiate_BoolCoin = Random.Range(0,5) == 3? true : false ;
+					bool rndInstantiate_BoolCoin = Random.Range(0,5) == 3;
 					if(rndInstantiate_BoolCoin == true)
 					{
 						spawnedObject_Coin =true;
@@ -172,7 +172,7 @@ public class SpawnManager : GamePlaymanager {
 						// The flag is set before the 1 in 31 roll, so a failed magnet roll still
 						// blocks coins for the rest of the wave.
 						spawnedObject_Coin = true;
-						bool rndInstantiate_BoolMagnet = Random.Range(0,31) == 15? true : false;
+						bool rndInstantiate_BoolMagnet = Random.Range(0,31) == 15;
 						if(rndInstantiate_BoolMagnet == true)
 						{
 							hasMagnet = true;
@@ -181,7 +181,7 @@ public class SpawnManager : GamePlaymanager {
 						}
 					}
 				}else if(spawnedObject_ObstacleBlock == false){
-					bool rndInstantiate_BoolObstacle = Random.Range(0,2) == 1? true : false;
+					bool rndInstantiate_BoolObstacle = Random.Range(0,2) == 1;
 					if(rndInstantiate_BoolObstacle == true)
 					{
 						// At most one obstacle per wave, placed at height 0.5 over the lane
@@ -213,7 +213,7 @@ public class SpawnManager : GamePlaymanager {
 
 			for (int i=0; i<lanes.Length; i++) 
 			{
-				bool rndBool = Random.Range (0, 2) ==1? true : false ;
+				bool rndBool = Random.Range (0, 2) == 1;
 				if (rndBool == true && laneCount < lanes.Length - 2) {
 					laneCount ++ ;
 					GameObject car = Instantiate (carPrefabs[Random.Range(0, carPrefabs.Length)], _SpawnPositionHolder[i].transform.position - _initialDeltaVector * count - _deltaVector, Quaternion.identity);
@@ -226,7 +226,7 @@ public class SpawnManager : GamePlaymanager {
 					car.GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezePositionZ;
 				}
 			}
-			bool rndObstacleBool = Random.Range(0,3) == 1? true : false;
+			bool rndObstacleBool = Random.Range(0,3) == 1;
 			if(rndObstacleBool == true)
 			{
 				// count is used as the anchor index, so _SpawnPositionHolder needs at least 4
