@@ -189,8 +189,8 @@ public class SpawnManager : GamePlaymanager {
 						spawnedObject_ObstacleBlock=true;
 						Vector3 ObstacleInstantiatePosition = _SpawnPositionHolder[i].transform.position;
 						ObstacleInstantiatePosition.y = 0.5f;
-						GameObject Obstcle_ = Instantiate(_obstacle, ObstacleInstantiatePosition, Quaternion.identity);
-						Obstcle_.transform.SetParent(_objectsSpawnObjectHolder.transform);
+						GameObject obstacle = Instantiate(_obstacle, ObstacleInstantiatePosition, Quaternion.identity);
+						obstacle.transform.SetParent(_objectsSpawnObjectHolder.transform);
 					}
 
 				}
@@ -233,8 +233,8 @@ public class SpawnManager : GamePlaymanager {
 				// entries.
 				Vector3 ObstacleInstantiatePosition = _SpawnPositionHolder[count].transform.position;
 				ObstacleInstantiatePosition.y = 0.5f;
-				GameObject Obstcle_ = Instantiate(_obstacle, ObstacleInstantiatePosition, Quaternion.identity);
-				Obstcle_.transform.SetParent(_objectsSpawnObjectHolder.transform);
+				GameObject obstacle = Instantiate(_obstacle, ObstacleInstantiatePosition, Quaternion.identity);
+				obstacle.transform.SetParent(_objectsSpawnObjectHolder.transform);
 			}
 		}
 	}
