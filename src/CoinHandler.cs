@@ -16,7 +16,7 @@ public class CoinHandler : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		transform.Rotate(new Vector3(0,1,0)*Time.deltaTime*_speed);
+		transform.Rotate(Vector3.up*Time.deltaTime*_speed);
 
 		// Distance is measured to the player, but the coin moves toward the magnet; 80 units per
 		// second, so about 1.3 units per frame at 60 fps.

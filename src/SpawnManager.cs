@@ -163,7 +163,7 @@ public class SpawnManager : GamePlaymanager {
 						int coinCount = Random.Range(5, 11);
 						for(int _c=0; _c <coinCount; _c ++)
 						{
-							GameObject coin = Instantiate (coinPrefab, _SpawnPositionHolder[i].transform.position + _tempCoinVector * _c, Quaternion.Euler (0f, 0f, 0f)); 
+							GameObject coin = Instantiate (coinPrefab, _SpawnPositionHolder[i].transform.position + _tempCoinVector * _c, Quaternion.identity);
 							coin.transform.SetParent(_objectsSpawnObjectHolder.transform);
 						}
 					}
